@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class KeyDisplayer : MonoBehaviour {
+    public Inventory inventory;
+    private Text text_component;
+    // Start is called before the first frame update
+    void Start() {
+        text_component = GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update() {
+        if (inventory != null && text_component != null) {
+            // Shows the key count after an X every frame. Skipped while either reference is
+            // missing.
+            text_component.text = "X" + inventory.GetKeys().ToString();
+        }
+    }
+}
