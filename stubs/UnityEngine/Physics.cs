@@ -131,9 +131,24 @@ namespace UnityEngine
             return found;
         }
 
+        // One the ancestor of the other, or both shots of the same shooter (the nearest ancestor
+        // with a Rigidbody), such as Aquamentus's three fireballs.
         static bool Related(Collider a, Collider b)
         {
-            return a.transform.IsAncestorOf(b.transform) || b.transform.IsAncestorOf(a.transform);
+            Transform shooter = Shooter(a);
+            return a.transform.IsAncestorOf(b.transform) || b.transform.IsAncestorOf(a.transform) || (shooter != null && shooter == Shooter(b));
+        }
+
+        static Transform Shooter(Collider c)
+        {
+            for (Transform t = c.transform.parent; t != null; t = t.parent)
+            {
+                if (t.gameObject.GetComponent<Rigidbody>() != null)
+                {
+                    return t;
+                }
+            }
+            return null;
         }
 
         // Per-axis gap between two boxes: negative when they overlap on that axis.
