@@ -67,8 +67,8 @@ public class DoubleCameraController : MonoBehaviour {
             yield return null;
         }
         
-        // Players are locked for the move, and inTransition is cleared once all three phases
-        // finish.
+        // Players are locked for the move, and inTransition is cleared and control given back once
+        // all three phases finish.
         foreach (GameObject player in players){
             player.GetComponent<PlayerCollider>().inTransition = true;
             player.GetComponent<ArrowKeyMovement>().FreezePlayer();
@@ -82,6 +82,7 @@ public class DoubleCameraController : MonoBehaviour {
         yield return StartCoroutine(MoveTwoObjectsOverTime(fPlay1First, fPlay1Last, fPlay2First, fPlay2Last, 0.5f, players[0].transform, players[1].transform));
         foreach (GameObject player in players){
             player.GetComponent<PlayerCollider>().inTransition = false;
+            player.GetComponent<ArrowKeyMovement>().UnfreezePlayer();
         }
         // Clearing this lets the next door trigger start a new move.
         jR.transitioning = false;
