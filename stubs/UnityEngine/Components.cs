@@ -49,11 +49,6 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            return (int)GetFloat(name);
-        }
-
         public void Play(string stateName)
         {
             state = stateName;

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionZ = 8
     }
 
@@ -20,7 +19,6 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 extents;
     }
 
@@ -31,7 +29,7 @@ namespace UnityEngine
 
         public Bounds bounds
         {
-            get { return new Bounds { center = transform.position, extents = Size() / 2f }; }
+            get { return new Bounds { extents = Size() / 2f }; }
         }
 
         internal virtual Vector3 Size()
@@ -76,7 +74,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct LayerMask
@@ -222,8 +219,8 @@ namespace UnityEngine
             }
             else if (phase != "Exit")
             {
-                Engine.SendToAll(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject, collider = b });
-                Engine.SendToAll(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject, collider = a });
+                Engine.SendToAll(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject });
+                Engine.SendToAll(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject });
             }
         }
 
