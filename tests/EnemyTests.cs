@@ -221,6 +221,15 @@ public class EnemyTests
         Assert.Equal(new Vector3(39.5f, 6.53f, -4.52f), camera.transform.position);
         Assert.Equal(5, player.GetComponent<HasHealth>().GetHealth());
         Assert.True(hand == null);
+
+        // The later hands never touched the player: they go back in without it.
+        Assert.NotEqual(0, World.Count<WallmasterMovement>());
+        World.Press(KeyCode.RightArrow, 20);
+        Engine.Step();
+        Vector3 walked = player.transform.position;
+        World.Step(5f);
+        Assert.Equal(0, World.Count<WallmasterMovement>());
+        Assert.Equal(walked, player.transform.position);
     }
 
     [Fact]

@@ -358,10 +358,16 @@ public class RoomTests
         World.Box(zone, true);
         zone.AddComponent<DisablePlayerAttack>();
         Inventory inventory = player.GetComponent<Inventory>();
+        HasHealth health = player.GetComponent<HasHealth>();
 
+        // Unhurt for longer than the 100 frames of invincibility, then into the zone.
+        World.Step(2f);
         World.Press(KeyCode.RightArrow, 20);
         Assert.False(inventory.canAttack);
-        Assert.True(player.GetComponent<HasHealth>().IsInvincible());
+        Assert.True(health.IsInvincible());
+        World.Box(World.Object("Stalfos", player.transform.position.x, 1f, "Enemy"));
+        Engine.Step();
+        Assert.Equal(6, health.GetHealth());
         World.Press(KeyCode.X);
         Assert.Equal(0, World.Count<WeaponCollision>());
 

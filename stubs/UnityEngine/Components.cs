@@ -58,6 +58,14 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo();
         }
+
+        // A copy keeps its own parameters, so setting one on a clone leaves the others alone.
+        internal override Component Copy()
+        {
+            Animator copy = (Animator)base.Copy();
+            copy.parameters = new Dictionary<string, float>(parameters);
+            return copy;
+        }
     }
 
     public class Sprite : Object

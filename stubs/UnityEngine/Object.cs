@@ -325,7 +325,7 @@ namespace UnityEngine
             return gameObject.CompareTag(tag);
         }
 
-        internal Component Copy()
+        internal virtual Component Copy()
         {
             Component copy = (Component)MemberwiseClone();
             copy.id = new Object().id;

@@ -197,9 +197,14 @@ namespace UnityEngine
             }
             HashSet<(Collider, Collider)> before = contacts;
             contacts = now;
+            // Stay follows Enter in the step a contact begins, and comes in every step after.
             foreach ((Collider a, Collider b) in now)
             {
-                Contact(a, b, before.Contains((a, b)) ? "Stay" : "Enter");
+                if (!before.Contains((a, b)))
+                {
+                    Contact(a, b, "Enter");
+                }
+                Contact(a, b, "Stay");
             }
             foreach ((Collider a, Collider b) in before)
             {
