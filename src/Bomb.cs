@@ -46,6 +46,7 @@ public class Bomb : Weapons
         
         if (inventory.GetBombs() > 0)
         {
+            inventory.AddBombs(-1);
             GameObject thisBomb;
             if (movementDirection == "Down")
             {
@@ -102,9 +103,6 @@ public class Bomb : Weapons
                 inputToAnimator.isAttacking = false;
             }
 
-            // The bomb is subtracted only after the animation wait, so two quick uses can both
-            // pass the count check before either spends.
-            inventory.AddBombs(-1);
             // The fuse starts after the freeze, so the bomb explodes about 1.385 s after
             // placement.
             yield return new WaitForSeconds(1f);

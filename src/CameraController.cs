@@ -149,6 +149,7 @@ public class CameraController : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
 
         half.enabled = false;
+        inputToAnimator.enabled = true;
         playerMovement.UnfreezePlayer();
         playerCollider.inTransition = false;
     }
@@ -195,6 +196,7 @@ public class CameraController : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);
 
         inputToAnimator.isAttacking = false;
+        inputToAnimator.enabled = true;
         playerMovement.UnfreezePlayer();
         playerCollider.inTransition = false;
     }

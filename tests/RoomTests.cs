@@ -173,12 +173,17 @@ public class RoomTests
         Assert.False(full.enabled || half.enabled);
         Assert.Equal(new Vector3(35f, 74f, 0f), player.transform.position);
         Assert.True(player.GetComponent<ArrowKeyMovement>().playerCanMove);
+        World.Press(KeyCode.X);
+        Assert.Equal(1, World.Count<WeaponCollision>());
+        World.Step(0.5f);
 
         World.Press(KeyCode.DownArrow, 10);
         World.Step(1f);
         Assert.Equal(Vector3.zero + new Vector3(0f, 0f, -10f), camera.transform.position);
         Assert.Equal(new Vector3(22f, 58f, 0f), player.transform.position);
         Assert.False(bar.enabled || full.enabled || half.enabled);
+        World.Press(KeyCode.X);
+        Assert.Equal(1, World.Count<WeaponCollision>());
     }
 
     [Fact]

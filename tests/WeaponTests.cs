@@ -157,7 +157,12 @@ public class WeaponTests
         World.Press(KeyCode.Z);
         GameObject bomb = GameObject.Find("Bomb");
         Assert.Equal(new Vector3(0f, -1f, 0f), bomb.transform.position);
-        World.Step(0.4f);
+        Assert.Equal(0, inventory.GetBombs());
+        // A second quick press finds no bomb left.
+        World.Step(0.1f);
+        World.Press(KeyCode.Z);
+        World.Step(0.3f);
+        Assert.Equal(1, World.Count<ActiveBomb>());
         Assert.Equal(0, inventory.GetBombs());
         World.Step(1f);
         Assert.Equal(5, Health(near));
