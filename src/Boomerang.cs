@@ -143,7 +143,8 @@ public class Boomerang : Weapons
         enemy.GetComponent<EnemyMovement>().enabled = false;
         yield return new WaitForSeconds(3.0f);
         Debug.Log("Unfreezing enemy");
-        enemy.GetComponent<EnemyMovement>().enabled = true;
+        // The enemy may have been killed during the freeze.
+        if (enemy != null) enemy.GetComponent<EnemyMovement>().enabled = true;
     }
 
 }

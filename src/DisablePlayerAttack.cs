@@ -21,11 +21,12 @@ public class DisablePlayerAttack : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stamps lastDamage with the current frame for every overlapping object, on every physics
-    /// step.
+    /// Stamps lastDamage with the current frame for every overlapping object with health, on every
+    /// physics step.
     /// </summary>
     private void OnTriggerStay(Collider other){
-            other.gameObject.GetComponent<HasHealth>().lastDamage = Time.frameCount;
+            HasHealth health = other.gameObject.GetComponent<HasHealth>();
+            if (health != null) health.lastDamage = Time.frameCount;
     }
 
 }

@@ -14,8 +14,8 @@ public class DoubleCameraController : MonoBehaviour {
     void Start(){
         players = GameObject.FindGameObjectsWithTag("Player");
         cameras = FindObjectsOfType<Camera>();
-        // The second camera found is used as the other camera.
-        Camera other = cameras[1];
+        // The first camera found that is not this one is used as the other camera.
+        Camera other = cameras[0].gameObject == gameObject ? cameras[1] : cameras[0];
         otherCam = other.gameObject;
     }
 

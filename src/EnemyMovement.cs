@@ -82,11 +82,13 @@ public abstract class EnemyMovement : MonoBehaviour
         // Choose a random direction
         int i = Random.Range(0, directions.Length);
 
-        // Walks the four directions from a random start. This loops forever if all four are walls.
+        // Walks the four directions from a random start; with walls on all four it stays put.
+        int tried = 0;
         while(isWall(directions[i], 0.5f)){
             Debug.Log("Finding new target...");
             i++;
             i %= 4;
+            if (++tried == 4) return transform.position;
         }
         direction = directions[i];
         // Rounded to whole tiles. A stride of 0 gives the current tile, so a new target is picked

@@ -71,10 +71,12 @@ public class KeeseMovement : EnemyMovement
         };
         // Choose a random direction
         int i = Random.Range(0, directions.Length);
-        // Loops forever if walls surround it on all eight sides.
+        // Stays put if walls surround it on all eight sides.
+        int tried = 0;
         while(isWall(directions[i], box_col_hypotenuse)){
             i++;
             i %= directions.Length;
+            if (++tried == directions.Length) return transform.position;
         }
         // Diagonals are not normalised, so a stride of n moves n tiles on each axis.
         direction = directions[i] * Random.Range(0, maxStride);

@@ -27,7 +27,7 @@ public class PlayerCollider : MonoBehaviour {
             return;
         }
         // Switch between different types of possible collision groups (handle collisions differently)
-        if (collidedWith.CompareTag("Enemy")) {
+        if (collidedWith.CompareTag("Enemy") && hasHealth != null) {
             // AlterHealth ignores the hit during i-frames, so IsDead can only newly become true
             // after a hit that landed.
             hasHealth.AlterHealth(-1);

@@ -20,6 +20,7 @@ public class PressurePlate : MonoBehaviour {
     private DoubleCameraController doubleCamera;
     private bool opened;
     private GameObject seenPlayer;
+    private int playersOnPlate;
 
     void Start() {
         jointRooms = transform.parent.parent.gameObject;
@@ -51,9 +52,11 @@ public class PressurePlate : MonoBehaviour {
         if (collidedWith.CompareTag("Player")) {
             seenPlayer = collidedWith;
             Debug.Log(jR.platesSteppedOn);
-            // Counts trigger entries rather than distinct players. The exit below decrements, so
-            // the count follows whatever is currently on the plates.
-            jR.platesSteppedOn++;
+            // The plate counts once, however many players stand on it. The exit below decrements
+            // when the last one leaves, so the count follows the plates that are held.
+            if (playersOnPlate++ == 0) {
+                jR.platesSteppedOn++;
+            }
             Debug.Log(jR.platesSteppedOn);
             spriteRender.color = Color.green;
         }
@@ -62,7 +65,9 @@ public class PressurePlate : MonoBehaviour {
     private void OnTriggerExit(Collider other) {
         GameObject collidedWith = other.gameObject;
         if (collidedWith.CompareTag("Player")) {
-            jR.platesSteppedOn--;
+            if (--playersOnPlate == 0) {
+                jR.platesSteppedOn--;
+            }
             // Once opened, the plate stays green.
             if (!opened) {
                 spriteRender.color = Color.red;

@@ -16,6 +16,7 @@ public class SpecialPressurePlate : MonoBehaviour
     SpriteRenderer spriteRender;
     JointRoom jR;
     bool opened = false;
+    int playersOnPlate = 0;
     public GameObject halfFade;
     public GameObject fullFade;
     public GameObject finalCamera;
@@ -31,8 +32,8 @@ public class SpecialPressurePlate : MonoBehaviour
     }
 
     void Update(){
-        // Each plate runs this check, and the opened flag only stops repeats on this plate. The
-        // count only reaches 2 when both plates are held by separate players.
+        // Each plate runs this check, and the first to open sets the opened flag on both plates.
+        // The count only reaches 2 when both plates are held.
         if(jR.platesSteppedOn == 2 && !opened){
             Debug.Log("Both plates stepped");
             player1.GetComponent<ArrowKeyMovement>().FreezePlayer();
@@ -43,9 +44,10 @@ public class SpecialPressurePlate : MonoBehaviour
 
     void OnTriggerEnter(Collider other){
         if(other.gameObject.CompareTag("Player")){
-            // Every Player collider entering adds one, so one player with two colliders could
-            // count twice.
-            jR.platesSteppedOn = jR.platesSteppedOn + 1;
+            // The plate counts once, however many players stand on it.
+            if(playersOnPlate++ == 0){
+                jR.platesSteppedOn = jR.platesSteppedOn + 1;
+            }
             Debug.Log(jR.platesSteppedOn);
             spriteRender.color = Color.green;
         }
@@ -53,7 +55,9 @@ public class SpecialPressurePlate : MonoBehaviour
 
     void OnTriggerExit(Collider other){
         if(other.gameObject.CompareTag("Player")){
-            jR.platesSteppedOn = jR.platesSteppedOn - 1;
+            if(--playersOnPlate == 0){
+                jR.platesSteppedOn = jR.platesSteppedOn - 1;
+            }
             Debug.Log(jR.platesSteppedOn);
             // Once open, the plate stays green after players step off.
             if(!opened){
@@ -67,8 +71,9 @@ public class SpecialPressurePlate : MonoBehaviour
     /// covered, then the fades come off in reverse and the cutscene starts.
     /// </summary>
     IEnumerator OpenBlastDoor(){
-        // Set before the first yield so the next Update cannot start a second run.
+        // Set on both plates before the first yield so no Update can start a second run.
         opened = true;
+        otherPlate.GetComponent<SpecialPressurePlate>().opened = true;
         foreach(GameObject door in doors){
             door.SetActive(false);
         }

@@ -33,9 +33,8 @@ public class WeaponCollision : MonoBehaviour
         if(gameObject.CompareTag("Enemy"))
         {
             Debug.Log("Enemy killed");
-            // Any physics contact with an enemy after spawn removes it outright, with no health
-            // check.
-            Destroy(gameObject);
+            // A physics contact with an enemy after spawn deals the same 1 damage as the overlap.
+            gameObject.GetComponent<HasHealth>().AlterHealth(-1);
         }
     }
 }

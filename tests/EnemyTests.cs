@@ -107,6 +107,23 @@ public class EnemyTests
         Assert.True(keese.movementSpeed > 0f);
     }
 
+    [Fact]
+    public void J20_J22_AnEnemyWalledInOnEverySideStaysPutUntilASideOpens()
+    {
+        World.Player(20f, 20f);
+        Box(1);
+        Room room = World.Room(2);
+        StalfosMovement stalfos = World.Enemy<StalfosMovement>(room, 1f, 1f, 3f);
+        KeeseMovement keese = World.Enemy<KeeseMovement>(room, 1f, 1f);
+        // On a thread of its own, so that a target search that never ends fails the test.
+        Assert.True(System.Threading.Tasks.Task.Run(() => World.Step(5f)).Wait(10000));
+        Assert.Equal(new Vector3(1f, 1f, 0f), stalfos.transform.position);
+        Assert.Equal(new Vector3(1f, 1f, 0f), keese.transform.position);
+        UnityEngine.Object.Destroy(GameObject.Find("Wall"));
+        World.Step(3f);
+        Assert.True(stalfos.transform.position.x < 1f && keese.transform.position.x < 1f);
+    }
+
     static GoriyaThrow WaitForThrow(GoriyaMovement goriya)
     {
         Engine.Step();

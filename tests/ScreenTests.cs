@@ -10,14 +10,15 @@ public class ScreenTests
         World.Empty();
     }
 
-    // The two-player level: a main camera with DoubleCameraController, a second camera, two
-    // players, and a JointRoom two levels above the plates and doors.
+    // The two-player level: a main camera with DoubleCameraController, a second camera made before
+    // it, two players, and a JointRoom two levels above the plates and doors.
     static GameObject[] players;
     static GameObject[] cameras;
 
     static JointRoom TwoPlayerLevel()
     {
-        cameras = new[] { World.Object("Main Camera", 0f, 0f, "MainCamera"), World.Object("Camera2", 0f, 20f) };
+        GameObject second = World.Object("Camera2", 0f, 20f);
+        cameras = new[] { World.Object("Main Camera", 0f, 0f, "MainCamera"), second };
         cameras[0].AddComponent<Camera>();
         cameras[0].AddComponent<DoubleCameraController>();
         cameras[1].AddComponent<Camera>();
@@ -63,6 +64,24 @@ public class ScreenTests
         Assert.Equal(new Vector3(1.5f + 3.98f, 5f, 0f), players[1].transform.position);
         Assert.False(joint.transitioning);
         Assert.True(players[1].GetComponent<ArrowKeyMovement>().playerCanMove);
+    }
+
+    [Fact]
+    public void J28_J29_BothPlayersOnOnePlateHoldItOnce()
+    {
+        foreach (bool special in new[] { false, true })
+        {
+            World.Empty();
+            JointRoom joint = TwoPlayerLevel();
+            GameObject[] plates = special ? Plates<SpecialPressurePlate>(joint) : Plates<PressurePlate>(joint);
+            players[1].transform.position = players[0].transform.position;
+            World.Press(KeyCode.RightArrow, 12);
+            Assert.Equal(1, joint.platesSteppedOn);
+            Assert.True(players[0].GetComponent<ArrowKeyMovement>().playerCanMove);
+            players[1].transform.position = new Vector3(0f, 5f, 0f);
+            Engine.Step();
+            Assert.Equal(1, joint.platesSteppedOn);
+        }
     }
 
     [Fact]
@@ -113,7 +132,13 @@ public class ScreenTests
             special.finalFrame = shown[8];
         }
 
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
         World.Press(KeyCode.RightArrow, 12);
+        System.Console.SetOut(console);
+        // One plate starts the closing scene; the other does not start it again.
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Both plates stepped"));
         Assert.False(door.activeSelf);
         Assert.False(players[0].GetComponent<ArrowKeyMovement>().playerCanMove);
         World.Step(1.3f);
