@@ -108,7 +108,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J20_J22_AnEnemyWalledInOnEverySideStaysPutUntilASideOpens()
+    public async System.Threading.Tasks.Task J20_J22_AnEnemyWalledInOnEverySideStaysPutUntilASideOpens()
     {
         World.Player(20f, 20f);
         Box(1);
@@ -116,7 +116,7 @@ public class EnemyTests
         StalfosMovement stalfos = World.Enemy<StalfosMovement>(room, 1f, 1f, 3f);
         KeeseMovement keese = World.Enemy<KeeseMovement>(room, 1f, 1f);
         // On a thread of its own, so that a target search that never ends fails the test.
-        Assert.True(System.Threading.Tasks.Task.Run(() => World.Step(5f)).Wait(10000));
+        await System.Threading.Tasks.Task.Run(() => World.Step(5f)).WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Equal(new Vector3(1f, 1f, 0f), stalfos.transform.position);
         Assert.Equal(new Vector3(1f, 1f, 0f), keese.transform.position);
         UnityEngine.Object.Destroy(GameObject.Find("Wall"));
