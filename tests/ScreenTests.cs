@@ -73,7 +73,7 @@ public class ScreenTests
         {
             World.Empty();
             JointRoom joint = TwoPlayerLevel();
-            GameObject[] plates = special ? Plates<SpecialPressurePlate>(joint) : Plates<PressurePlate>(joint);
+            if (special) Plates<SpecialPressurePlate>(joint); else Plates<PressurePlate>(joint);
             players[1].transform.position = players[0].transform.position;
             World.Press(KeyCode.RightArrow, 12);
             Assert.Equal(1, joint.platesSteppedOn);
