@@ -61,15 +61,15 @@ public class AquamentusMovement : EnemyMovement
             Vector3 link_dir = (GameObject.Find("Player").transform.position - transform.position).normalized;
 
             // Fireballs are parented to the boss, so they start at its position.
-            GameObject f1 = (GameObject)Instantiate(fireballPrefab, transform, false);
+            GameObject f1 = Instantiate(fireballPrefab, transform, false);
             f1.GetComponent<Projectile>().SetDirection(link_dir.x, link_dir.y);
 
             // The side shots add 0.5 to y before normalisation, e.g. aim (-1, 0) gives (-1, 0.5)
             // and (-1, -0.5).
-            GameObject f2 = (GameObject)Instantiate(fireballPrefab, transform, false);
+            GameObject f2 = Instantiate(fireballPrefab, transform, false);
             f2.GetComponent<Projectile>().SetDirection(link_dir.x, link_dir.y + 0.5f);
 
-            GameObject f3 = (GameObject)Instantiate(fireballPrefab, transform, false);
+            GameObject f3 = Instantiate(fireballPrefab, transform, false);
             f3.GetComponent<Projectile>().SetDirection(link_dir.x, link_dir.y - 0.5f);
         }
         directionChangeTimer -= Time.deltaTime;

@@ -93,7 +93,7 @@ public class Boomerang : Weapons
         }
         else if (direction.Equals("Right") && !boomerangActive)
         {
-            Vector2 spawnPosition = new Vector3(0.656f, -0.0625f);
+            Vector2 spawnPosition = new Vector2(0.656f, -0.0625f);
             Debug.Log("Boomerang location: " + spawnPosition);
 
             // Spawn the boomerang in a device-neutral position.

@@ -65,7 +65,7 @@ public class BoomerangProjectile : MonoBehaviour
         {
             // While returning it heads straight at the player at max_speed each frame, so it
             // follows a moving player.
-            Vector2 dir = (Vector2)(player.transform.position - this.transform.position).normalized * max_speed;
+            Vector2 dir = (player.transform.position - this.transform.position).normalized * max_speed;
             projectile.SetDirection(dir.x, dir.y);
         }
     }

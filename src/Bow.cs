@@ -93,7 +93,7 @@ public class Bow : Weapons
             }
             else if (direction == "Right")
             {
-                Vector2 spawnPosition = new Vector3(0.7185f, -0.0625f);
+                Vector2 spawnPosition = new Vector2(0.7185f, -0.0625f);
                 firedArrow = Instantiate(arrowPrefab, this.transform);
                 firedArrow.GetComponent<ArrowCollision>().direction = Vector3.right;
                 firedArrow.transform.localPosition = spawnPosition;
