@@ -49,7 +49,7 @@ public class ActiveBomb : MonoBehaviour
         {
             GameObject dustCloud = Instantiate(dust, pos, transform.rotation);
             yield return new WaitForSeconds(0.1f);
-            Destroy(dustCloud.gameObject);
+            Destroy(dustCloud);
             yield return new WaitForSeconds(0.1f);
         }
         Destroy(gameObject);               // Finally, destroy the bomb object

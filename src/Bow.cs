@@ -43,7 +43,6 @@ public class Bow : Weapons
         movement = GetComponent<ArrowKeyMovement>();
         animator = GetComponent<Animator>();
         inputToAnimator = GetComponent<InputToAnimator>();
-        movement = GetComponent<ArrowKeyMovement>();
     }
 
     // This is called when the player fires an arrow. Essentially, the player uses a rupee to shoot an arrow, and that 

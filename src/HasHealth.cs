@@ -31,7 +31,7 @@ public class HasHealth : MonoBehaviour {
         animator = GetComponent<Animator>();
         if (playerMovement == null) {
             player = false; // enemy
-            room = this.transform.parent.gameObject.gameObject.GetComponent<Room>();
+            room = this.transform.parent.gameObject.GetComponent<Room>();
         }
 
         enemy_death_sound_clip = Resources.Load<AudioClip>("Zelda/audio/EnemyDeath");

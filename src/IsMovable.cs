@@ -30,7 +30,7 @@ public class IsMovable : MonoBehaviour {
 
     void Start() {
         // Expects to sit two levels below a Room.
-        room = transform.parent.transform.parent.gameObject.GetComponent<Room>();
+        room = transform.parent.parent.gameObject.GetComponent<Room>();
         origin = transform.position;
     }
 

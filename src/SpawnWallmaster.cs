@@ -60,7 +60,7 @@ public class SpawnWallmaster : MonoBehaviour
             Debug.Log("Wallmaster spawned moving " + direction);
             GameObject wallmaster = Instantiate(wallmasterPrefab, GetSpawnLocation(), transform.rotation);
             // Parented to the tile's grandparent, not to the tile.
-            wallmaster.transform.parent = transform.parent.transform.parent;
+            wallmaster.transform.parent = transform.parent.parent;
             WallmasterMovement wallmasterMovement = wallmaster.GetComponent<WallmasterMovement>();
             wallmasterMovement.SetDirection(direction);
             wallmasterMovement.SetSide(side);
