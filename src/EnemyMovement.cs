@@ -87,8 +87,8 @@ public abstract class EnemyMovement : MonoBehaviour
         while(isWall(directions[i], 0.5f)){
             Debug.Log("Finding new target...");
             i++;
-            i %= 4;
-            if (++tried == 4) return transform.position;
+            i %= directions.Length;
+            if (++tried == directions.Length) return transform.position;
         }
         direction = directions[i];
         // Rounded to whole tiles. A stride of 0 gives the current tile, so a new target is picked

@@ -49,14 +49,14 @@ public class HasHealth : MonoBehaviour {
     
 
     /// <summary>
-    /// Positive values heal, capped at 6. Zero or negative values go down the damage path, so even
-    /// 0 starts i-frames and the flashing. Damage is ignored while invincible.
+    /// Positive values heal, capped at maxHealth. Zero or negative values go down the damage path,
+    /// so even 0 starts i-frames and the flashing. Damage is ignored while invincible.
     /// </summary>
     public void AlterHealth(int healthChange) {
         if (healthChange > 0) { // health boost
             health += healthChange;
-            if (health > 6) {
-                health = 6;
+            if (health > maxHealth) {
+                health = maxHealth;
             }
         } else { // health drop
             if (!invincible) {
@@ -72,7 +72,7 @@ public class HasHealth : MonoBehaviour {
                     if (Cheats.god_mode) {
                         // God mode refills health after the hit, so the player still flashes and
                         // is knocked back but never reaches IsDead.
-                        health = 6;
+                        health = maxHealth;
                     }
                     AudioSource.PlayClipAtPoint(link_damaged_sound_clip, Camera.main.transform.position);
                     if (IsDead()) {
