@@ -52,8 +52,7 @@ public class KeeseMovement : EnemyMovement
         transform.position = Vector3.MoveTowards(transform.position, targetPosition, Time.deltaTime * movementSpeed);
         Debug.DrawLine(transform.position, targetPosition);
         currentFlightTime += Time.deltaTime;
-        // A non-short-circuit & on bools; the result is the same as &&.
-        if (currentFlightTime >= flightDuration & !landing)
+        if (currentFlightTime >= flightDuration && !landing)
         {
             landing = true;
             StartCoroutine(stopFlight());
